@@ -55,9 +55,8 @@ namespace UnityEngine
 
         public void SetParent(Transform newParent)
         {
-            parent?.children.Remove(this);
             parent = newParent;
-            newParent?.children.Add(this);
+            newParent.children.Add(this);
         }
 
         internal void Collect<T>(List<T> found, bool includeInactive)

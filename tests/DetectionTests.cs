@@ -27,11 +27,15 @@ public class DetectionTests
     static readonly float[] Huntsman = { 15, 60, 1, 30, 50, 100, 40, 3, 5 };
     static readonly float[] Griffin = { 30, 90, 25, 40, 75, 60, 30, 2, 8 };
 
-    [Theory]
-    [InlineData("PearlBird", new float[] { 30, 90, 25, 40, 75, 60, 30, 2, 8 })]
-    [InlineData("Troglodyte", new float[] { 15, 60, 1, 30, 50, 100, 40, 3, 5 })]
-    [InlineData("HoundAlpha", new float[] { 30, 90, 30, 75, 100, 80, 30, 3, 3 })]
-    [InlineData("Bandit", new float[] { 30, 90, 30, 75, 110, 60, 40, 2, 8 })]
+    public static TheoryData<string, float[]> Groups => new()
+    {
+        { "PearlBird", Griffin },
+        { "Troglodyte", Huntsman },
+        { "HoundAlpha", new float[] { 30, 90, 30, 75, 100, 80, 30, 3, 3 } },
+        { "Bandit", new float[] { 30, 90, 30, 75, 110, 60, 40, 2, 8 } },
+    };
+
+    [Theory, MemberData(nameof(Groups))]
     public void EachGroupGetsItsValues(string creature, float[] expected)
     {
         var root = new GameObject(creature);

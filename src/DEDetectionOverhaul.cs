@@ -61,13 +61,13 @@ namespace DEDetectionOverhaul
                     // The grandparent's name identifies the creature. A detector with fewer than
                     // two ancestors makes this throw. Contains is an ordinal, case-sensitive
                     // substring test, so "Hound" also matches any longer name containing it.
-                    var testcase = detector.transform.parent.parent.name;
-                    if (monkeyNames.Any(s => testcase.Contains(s))) { monkeyFlag = true; }
-                    if (griffinNames.Any(s => testcase.Contains(s))) { griffinFlag = true; }
-                    if (huntsmanNames.Any(s => testcase.Contains(s))) { huntsmanFlag = true; }
+                    var creatureName = detector.transform.parent.parent.name;
+                    if (monkeyNames.Any(s => creatureName.Contains(s))) { monkeyFlag = true; }
+                    if (griffinNames.Any(s => creatureName.Contains(s))) { griffinFlag = true; }
+                    if (huntsmanNames.Any(s => creatureName.Contains(s))) { huntsmanFlag = true; }
 
                     if ((griffinFlag && huntsmanFlag) || (griffinFlag && monkeyFlag) || huntsmanFlag && monkeyFlag)
-                    { Debug.Log("Something in the scene is triggering multiple flags, it needs clarity. (" + testcase + ")"); }
+                    { Debug.Log("Something in the scene is triggering multiple flags, it needs clarity. (" + creatureName + ")"); }
 
                     // Precedence is griffin, then huntsman, then monkey, so a name matching
                     // several lists takes the earliest of these.

@@ -38,8 +38,8 @@ namespace DEDetectionOverhaul
                 // Each list must hold nine values in the index order read by detectorChange; a
                 // shorter list throws there.
                 List<float> defaultValues = new List<float>() { defaultGoodViewAngle, defaultViewAngle, defaultLowViewRange, defaultViewRange, defaultViewVisDetect, defaultHearingDetect, defaultHearingRange, defaultSuspiciousMult, defaultSuspiciousDelay };
-                List<float> griffinValues = new List<float>() { defaultGoodViewAngle, defaultViewAngle, 25, 40, 75, 60, 30, 2, 8 };
-                List<float> huntsmanValues = new List<float>() { 15, 60, 1, 30, 50, 100, 40, 3, 5 };
+                List<float> griffinValues = new List<float>() { defaultGoodViewAngle, defaultViewAngle, 25, 40, 75, defaultHearingDetect, 30, defaultSuspiciousMult, defaultSuspiciousDelay };
+                List<float> huntsmanValues = new List<float>() { 15, 60, 1, 30, 50, 100, defaultHearingRange, 3, 5 };
                 List<float> monkeyValues = new List<float>() { defaultGoodViewAngle, defaultViewAngle, defaultLowViewRange, defaultViewRange, 100, 80, 30, 3, 3 };
 
                 List<string> griffinNames = new List<string> { "PearlBird", "JewelBird", "Mantis", "Torcrab", "Golem", "Ghost", "Boozu", "Hyppo", "ShellHorror", "Jellyfish" };
